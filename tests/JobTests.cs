@@ -184,7 +184,7 @@ public class JobTests
         Assert.Equal(new[] { "StartMenu" }, ShownPanels());
         Assert.Equal("Enter your name", Obj("RecordInput").GetComponent<InputField>().text);
         Play("call MainMenu StartQubrixTime true");
-        Assert.Equal("MOVES: 0", TextOf("MovesLabel"));
+        Assert.Equal(new[] { "MOVES: 0", "TIME: 0:0" }, new[] { TextOf("MovesLabel"), TextOf("TimeLabel") });
     }
 
     [Fact]

@@ -25,10 +25,12 @@ public class ArrowScript : MonoBehaviour
 
     /// <summary>
     /// cube is only set in OnMouseEnter, so a click must follow a hover. arrowIndex picks the turn
-    /// direction for both the cube and Qubrix.
+    /// direction for both the cube and Qubrix. A click while the cube is still turning is no move.
     /// </summary>
     void OnMouseUpAsButton()
     {
+        if (cube.GetComponent<Animation>().isPlaying)
+            return;
         cubeScript = cube.GetComponent<QCubeScript>();
         cubeScript.RotateCube(arrowIndex);
         qubrixScript.RotateDrones(arrowIndex);

@@ -241,9 +241,9 @@ public class Qubrix : MonoBehaviour
 
     public void SetCubes()
     {
-        // Random.value can return 1.0, which would make this index 6 and run past the six
-        // orientations. In every other case it falls between 0 and 5.
-        int index = (int)Mathf.Floor(Random.value * 6.0f);
+        // Random.value can return 1.0, which would make this index 6; the remainder keeps it
+        // between 0 and 5, within the six orientations.
+        int index = (int)Mathf.Floor(Random.value * 6.0f) % 6;
 
         for (int i = 0; i < this.transform.childCount; i++)
         {
@@ -287,7 +287,7 @@ public class Qubrix : MonoBehaviour
         // RotateDrones reads cubeIndex and not cubeNum. Any code that turns a cube directly must
         // set cubeIndex first.
         cubeIndex = cubeNum;                                // For accessings the cube during the rotation animation
-        int direction = (int)Mathf.Floor(Random.value * 4.0f);
+        int direction = (int)Mathf.Floor(Random.value * 4.0f) % 4;
 
         this.transform.GetChild(cubeNum).GetComponent<QCubeScript>().RotateCube(direction);
 

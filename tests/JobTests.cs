@@ -113,7 +113,8 @@ public class JobTests
         Play("call Cubes StartScrambling", "wait 10.2", "hover Cube4");
         Assert.Equal(new Vector3(0, 0, 0.5f), Obj("Arrows").transform.position);
         Quaternion before = Obj("Cube4").transform.rotation;
-        Play("click Arrow1");
+        // The second click comes while Cube4 is still turning: no move.
+        Play("click Arrow1", "click Arrow1");
         Assert.Equal("Red", Obj("Arrow1").GetComponent<Renderer>().material.name);
         Play("wait 1.1", "hover Cube3");
         Assert.Equal("Green", Obj("Arrow1").GetComponent<Renderer>().material.name);

@@ -45,13 +45,13 @@ public class JobTests
         Obj(cube).transform.forward == rotation * Vector3.forward && Obj(cube).transform.up == rotation * Vector3.up;
 
     [Fact]
-    public void J1_StartShowsOnlyTheStartMenu()
+    public void StartShowsOnlyTheStartMenu()
     {
         Assert.Equal(new[] { "StartMenu" }, ShownPanels());
     }
 
     [Fact]
-    public void J2_MenusShowOnePanelToggleAndPause()
+    public void MenusShowOnePanelToggleAndPause()
     {
         Play("call MainMenu SetSubMenu AboutMenu");
         Assert.Equal(new[] { "AboutMenu" }, ShownPanels());
@@ -79,7 +79,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_SetLevelLabelsAndOrientsTheCubesAndSideQuads()
+    public void SetLevelLabelsAndOrientsTheCubesAndSideQuads()
     {
         Play("call MainMenu SetLevel 4");
         Assert.Equal("LEVEL: 4", TextOf("LevelLabel"));
@@ -93,7 +93,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_ScrambleTurnsTheCubesOneAfterAnotherThenShowsTheArrows()
+    public void ScrambleTurnsTheCubesOneAfterAnotherThenShowsTheArrows()
     {
         Play("call Cubes StartScrambling");
         Assert.Empty(ShownPanels());
@@ -108,7 +108,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_AnArrowTurnsTheHoveredCubeAndCounts()
+    public void AnArrowTurnsTheHoveredCubeAndCounts()
     {
         Play("call Cubes StartScrambling", "wait 10.2", "hover Cube4");
         Assert.Equal(new Vector3(0, 0, 0.5f), Obj("Arrows").transform.position);
@@ -136,7 +136,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_UndoingEveryScrambleTurnOnLevel0Wins()
+    public void UndoingEveryScrambleTurnOnLevel0Wins()
     {
         Play("call Cubes StartScrambling", "wait 10.2");
         for (int n = 0; n < 9; n++)
@@ -154,7 +154,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_ARecordGoesInAtItsSlotAndTheRestShiftDown()
+    public void ARecordGoesInAtItsSlotAndTheRestShiftDown()
     {
         Play(Enumerable.Repeat("call MainMenu SetMoves", 15).Append("call MainMenu CheckRecords").ToArray());
         Assert.Equal(new[] { "WinMenu" }, ShownPanels());
@@ -176,7 +176,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_NextLevelStartsAfresh()
+    public void NextLevelStartsAfresh()
     {
         Play("call MainMenu StartQubrixTime true", "call MainMenu SetMoves", "wait 1.1", "call MainMenu StartQubrixTime false");
         Play("type RecordInput Ann", "call MainMenu SetSubMenu FinishedMenu", "call MainMenu NextLevel");
@@ -196,7 +196,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_ImagesShowAndSetTheCubePictures()
+    public void ImagesShowAndSetTheCubePictures()
     {
         Play("call MainMenu SetSubMenu ImagesMenu", "call ImagesMenu ShowImages");
         Assert.Equal(Enumerable.Range(0, 6).Select(i => "Picture" + i), Enumerable.Range(0, 6).Select(i => Obj("Image" + i).GetComponent<RawImage>().texture.name));
@@ -209,7 +209,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_EachCubeTakesItsCellOfThePicture()
+    public void EachCubeTakesItsCellOfThePicture()
     {
         Assert.Equal(new[] { new Vector2(0, 0), new Vector2(0.125f, 1) }, Obj("LeftQuad").GetComponent<MeshFilter>().mesh.uv.Take(2));
         Assert.Equal(new[] { new Vector2(0.875f, 0), new Vector2(1, 1) }, Obj("RightQuad").GetComponent<MeshFilter>().mesh.uv.Take(2));
@@ -221,7 +221,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_TheSavedPictureListComesBack()
+    public void TheSavedPictureListComesBack()
     {
         string folder = Directory.CreateTempSubdirectory().FullName;
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
@@ -244,7 +244,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_NextCameraLeavesOnlyItActive()
+    public void NextCameraLeavesOnlyItActive()
     {
         Assert.Equal("Main Camera", TextOf("CameraLabel"));
         Play("call CameraSwitch NextCamera");
@@ -263,7 +263,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_ASceneWithoutAnEventSystemGetsOne()
+    public void ASceneWithoutAnEventSystemGetsOne()
     {
         Assert.Equal("EventSystem(Clone)", Player.All().Single(g => g.GetComponent<EventSystem>() != null).name);
     }
@@ -281,7 +281,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_LevelResetReloadsTheScene()
+    public void LevelResetReloadsTheScene()
     {
         GameObject cubes = Obj("Cubes");
         Play("call MainMenu SetLevel 4", "call MainMenu SetSubMenu AboutMenu", "click LevelReset");
@@ -293,13 +293,13 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_TheMenuLoaderSpawnsOneMenuUI()
+    public void TheMenuLoaderSpawnsOneMenuUI()
     {
         Assert.Single(Player.All(), g => g.name == "MenuUI(Clone)");
     }
 
     [Fact]
-    public void J16_SceneLoadSwitchesThePauseMenuOffAndLoadsAndLoadURLOpens()
+    public void SceneLoadSwitchesThePauseMenuOffAndLoadsAndLoadURLOpens()
     {
         GameObject pauseMenu = Obj("PauseMenu"), cubes = Obj("Cubes");
         Play("call MenuUI(Clone) SceneLoad Qubrix", "call MenuUI(Clone) LoadURL https://example.org");
@@ -319,7 +319,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_APressPlacesTheTargetOffTheFaceItHits()
+    public void APressPlacesTheTargetOffTheFaceItHits()
     {
         Play("press 400 300");
         Assert.Equal(new Vector3(0, 0, -2), Obj("Target").transform.position);

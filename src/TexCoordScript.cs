@@ -49,25 +49,15 @@ public class TexCoordScript : MonoBehaviour
         // All six faces of a cube get the same rectangle. Whichever face ends up toward the camera
         // shows that cube's cell, and the picture is only complete when the faces also point the
         // same way.
-        Transform t2 = gameObject.transform.GetChild(0).GetChild(0);
-        t2.GetComponent<MeshFilter>().mesh.uv = uv2;
+        gameObject.transform.GetChild(0).GetChild(0).GetComponent<MeshFilter>().mesh.uv = uv2;
 
         // This assumes each cube has exactly six face children. A child without a MeshFilter
         // throws here.
-        Transform t3 = gameObject.transform.GetChild(0).GetChild(1);
-        t3.GetComponent<MeshFilter>().mesh.uv = uv2;
-
-        Transform t4 = gameObject.transform.GetChild(0).GetChild(2);
-        t4.GetComponent<MeshFilter>().mesh.uv = uv2;
-
-        Transform t5 = gameObject.transform.GetChild(0).GetChild(3);
-        t5.GetComponent<MeshFilter>().mesh.uv = uv2;
-
-        Transform t6 = gameObject.transform.GetChild(0).GetChild(4);
-        t6.GetComponent<MeshFilter>().mesh.uv = uv2;
-
-        Transform t7 = gameObject.transform.GetChild(0).GetChild(5);
-        t7.GetComponent<MeshFilter>().mesh.uv = uv2;
+        gameObject.transform.GetChild(0).GetChild(1).GetComponent<MeshFilter>().mesh.uv = uv2;
+        gameObject.transform.GetChild(0).GetChild(2).GetComponent<MeshFilter>().mesh.uv = uv2;
+        gameObject.transform.GetChild(0).GetChild(3).GetComponent<MeshFilter>().mesh.uv = uv2;
+        gameObject.transform.GetChild(0).GetChild(4).GetComponent<MeshFilter>().mesh.uv = uv2;
+        gameObject.transform.GetChild(0).GetChild(5).GetComponent<MeshFilter>().mesh.uv = uv2;
         
 // Cube 1 ------------------------------------------
 
@@ -82,23 +72,12 @@ public class TexCoordScript : MonoBehaviour
 
         // Children 0 to 8 of this object are taken to be cubes 0 to 8 in row-major order, so the
         // child order in the scene fixes where each cell of the picture ends up.
-        Transform t8 = gameObject.transform.GetChild(1).GetChild(0);
-        t8.GetComponent<MeshFilter>().mesh.uv = uv3;
-
-        Transform t9 = gameObject.transform.GetChild(1).GetChild(1);
-        t9.GetComponent<MeshFilter>().mesh.uv = uv3;
-
-        Transform t10 = gameObject.transform.GetChild(1).GetChild(2);
-        t10.GetComponent<MeshFilter>().mesh.uv = uv3;
-
-        Transform t11 = gameObject.transform.GetChild(1).GetChild(3);
-        t11.GetComponent<MeshFilter>().mesh.uv = uv3;
-
-        Transform t12 = gameObject.transform.GetChild(1).GetChild(4);
-        t12.GetComponent<MeshFilter>().mesh.uv = uv3;
-
-        Transform t13 = gameObject.transform.GetChild(1).GetChild(5);
-        t13.GetComponent<MeshFilter>().mesh.uv = uv3;
+        gameObject.transform.GetChild(1).GetChild(0).GetComponent<MeshFilter>().mesh.uv = uv3;
+        gameObject.transform.GetChild(1).GetChild(1).GetComponent<MeshFilter>().mesh.uv = uv3;
+        gameObject.transform.GetChild(1).GetChild(2).GetComponent<MeshFilter>().mesh.uv = uv3;
+        gameObject.transform.GetChild(1).GetChild(3).GetComponent<MeshFilter>().mesh.uv = uv3;
+        gameObject.transform.GetChild(1).GetChild(4).GetComponent<MeshFilter>().mesh.uv = uv3;
+        gameObject.transform.GetChild(1).GetChild(5).GetComponent<MeshFilter>().mesh.uv = uv3;
 
 // Cube 2 ----------------------------------------
 
@@ -109,23 +88,12 @@ public class TexCoordScript : MonoBehaviour
         uv4[2] = new Vector2(0.875f, 0.666f);
         uv4[3] = new Vector2(0.728f, 1);
 
-        Transform t14 = gameObject.transform.GetChild(2).GetChild(0);
-        t14.GetComponent<MeshFilter>().mesh.uv = uv4;
-
-        Transform t15 = gameObject.transform.GetChild(2).GetChild(1);
-        t15.GetComponent<MeshFilter>().mesh.uv = uv4;
-
-        Transform t16 = gameObject.transform.GetChild(2).GetChild(2);
-        t16.GetComponent<MeshFilter>().mesh.uv = uv4;
-
-        Transform t17 = gameObject.transform.GetChild(2).GetChild(3);
-        t17.GetComponent<MeshFilter>().mesh.uv = uv4;
-
-        Transform t18 = gameObject.transform.GetChild(2).GetChild(4);
-        t18.GetComponent<MeshFilter>().mesh.uv = uv4;
-
-        Transform t19 = gameObject.transform.GetChild(2).GetChild(5);
-        t19.GetComponent<MeshFilter>().mesh.uv = uv4;
+        gameObject.transform.GetChild(2).GetChild(0).GetComponent<MeshFilter>().mesh.uv = uv4;
+        gameObject.transform.GetChild(2).GetChild(1).GetComponent<MeshFilter>().mesh.uv = uv4;
+        gameObject.transform.GetChild(2).GetChild(2).GetComponent<MeshFilter>().mesh.uv = uv4;
+        gameObject.transform.GetChild(2).GetChild(3).GetComponent<MeshFilter>().mesh.uv = uv4;
+        gameObject.transform.GetChild(2).GetChild(4).GetComponent<MeshFilter>().mesh.uv = uv4;
+        gameObject.transform.GetChild(2).GetChild(5).GetComponent<MeshFilter>().mesh.uv = uv4;
 
 // Cube 3 --------------------------------------------
 
@@ -138,23 +106,12 @@ public class TexCoordScript : MonoBehaviour
         uv5[2] = new Vector2(0.478f, 0.333f);
         uv5[3] = new Vector2(0.125f, 0.666f);
 
-        Transform t20 = gameObject.transform.GetChild(3).GetChild(0);
-        t20.GetComponent<MeshFilter>().mesh.uv = uv5;
-
-        Transform t21 = gameObject.transform.GetChild(3).GetChild(1);
-        t21.GetComponent<MeshFilter>().mesh.uv = uv5;
-
-        Transform t22 = gameObject.transform.GetChild(3).GetChild(2);
-        t22.GetComponent<MeshFilter>().mesh.uv = uv5;
-
-        Transform t23 = gameObject.transform.GetChild(3).GetChild(3);
-        t23.GetComponent<MeshFilter>().mesh.uv = uv5;
-
-        Transform t24 = gameObject.transform.GetChild(3).GetChild(4);
-        t24.GetComponent<MeshFilter>().mesh.uv = uv5;
-
-        Transform t25 = gameObject.transform.GetChild(3).GetChild(5);
-        t25.GetComponent<MeshFilter>().mesh.uv = uv5;
+        gameObject.transform.GetChild(3).GetChild(0).GetComponent<MeshFilter>().mesh.uv = uv5;
+        gameObject.transform.GetChild(3).GetChild(1).GetComponent<MeshFilter>().mesh.uv = uv5;
+        gameObject.transform.GetChild(3).GetChild(2).GetComponent<MeshFilter>().mesh.uv = uv5;
+        gameObject.transform.GetChild(3).GetChild(3).GetComponent<MeshFilter>().mesh.uv = uv5;
+        gameObject.transform.GetChild(3).GetChild(4).GetComponent<MeshFilter>().mesh.uv = uv5;
+        gameObject.transform.GetChild(3).GetChild(5).GetComponent<MeshFilter>().mesh.uv = uv5;
 
 // Cube 4 ---------------------------------------
 
@@ -165,23 +122,12 @@ public class TexCoordScript : MonoBehaviour
         uv6[2] = new Vector2(0.728f, 0.333f);
         uv6[3] = new Vector2(0.478f, 0.666f);
 
-        Transform t26 = gameObject.transform.GetChild(4).GetChild(0);
-        t26.GetComponent<MeshFilter>().mesh.uv = uv6;
-
-        Transform t27 = gameObject.transform.GetChild(4).GetChild(1);
-        t27.GetComponent<MeshFilter>().mesh.uv = uv6;
-
-        Transform t28 = gameObject.transform.GetChild(4).GetChild(2);
-        t28.GetComponent<MeshFilter>().mesh.uv = uv6;
-
-        Transform t29 = gameObject.transform.GetChild(4).GetChild(3);
-        t29.GetComponent<MeshFilter>().mesh.uv = uv6;
-
-        Transform t30 = gameObject.transform.GetChild(4).GetChild(4);
-        t30.GetComponent<MeshFilter>().mesh.uv = uv6;
-
-        Transform t31 = gameObject.transform.GetChild(4).GetChild(5);
-        t31.GetComponent<MeshFilter>().mesh.uv = uv6;
+        gameObject.transform.GetChild(4).GetChild(0).GetComponent<MeshFilter>().mesh.uv = uv6;
+        gameObject.transform.GetChild(4).GetChild(1).GetComponent<MeshFilter>().mesh.uv = uv6;
+        gameObject.transform.GetChild(4).GetChild(2).GetComponent<MeshFilter>().mesh.uv = uv6;
+        gameObject.transform.GetChild(4).GetChild(3).GetComponent<MeshFilter>().mesh.uv = uv6;
+        gameObject.transform.GetChild(4).GetChild(4).GetComponent<MeshFilter>().mesh.uv = uv6;
+        gameObject.transform.GetChild(4).GetChild(5).GetComponent<MeshFilter>().mesh.uv = uv6;
 
 // Cube 5 ----------------------------------------
 
@@ -192,23 +138,12 @@ public class TexCoordScript : MonoBehaviour
         uv7[2] = new Vector2(0.875f, 0.333f);
         uv7[3] = new Vector2(0.728f, 0.666f);
 
-        Transform t32 = gameObject.transform.GetChild(5).GetChild(0);
-        t32.GetComponent<MeshFilter>().mesh.uv = uv7;
-
-        Transform t33 = gameObject.transform.GetChild(5).GetChild(1);
-        t33.GetComponent<MeshFilter>().mesh.uv = uv7;
-
-        Transform t34 = gameObject.transform.GetChild(5).GetChild(2);
-        t34.GetComponent<MeshFilter>().mesh.uv = uv7;
-
-        Transform t35 = gameObject.transform.GetChild(5).GetChild(3);
-        t35.GetComponent<MeshFilter>().mesh.uv = uv7;
-
-        Transform t36 = gameObject.transform.GetChild(5).GetChild(4);
-        t36.GetComponent<MeshFilter>().mesh.uv = uv7;
-
-        Transform t37 = gameObject.transform.GetChild(5).GetChild(5);
-        t37.GetComponent<MeshFilter>().mesh.uv = uv7;
+        gameObject.transform.GetChild(5).GetChild(0).GetComponent<MeshFilter>().mesh.uv = uv7;
+        gameObject.transform.GetChild(5).GetChild(1).GetComponent<MeshFilter>().mesh.uv = uv7;
+        gameObject.transform.GetChild(5).GetChild(2).GetComponent<MeshFilter>().mesh.uv = uv7;
+        gameObject.transform.GetChild(5).GetChild(3).GetComponent<MeshFilter>().mesh.uv = uv7;
+        gameObject.transform.GetChild(5).GetChild(4).GetComponent<MeshFilter>().mesh.uv = uv7;
+        gameObject.transform.GetChild(5).GetChild(5).GetComponent<MeshFilter>().mesh.uv = uv7;
 
 // Cube 6 ---------------------------------------------
 
@@ -219,23 +154,12 @@ public class TexCoordScript : MonoBehaviour
         uv8[2] = new Vector2(0.478f, 0);
         uv8[3] = new Vector2(0.125f, 0.333f);
 
-        Transform t38 = gameObject.transform.GetChild(6).GetChild(0);
-        t38.GetComponent<MeshFilter>().mesh.uv = uv8;
-
-        Transform t39 = gameObject.transform.GetChild(6).GetChild(1);
-        t39.GetComponent<MeshFilter>().mesh.uv = uv8;
-
-        Transform t40 = gameObject.transform.GetChild(6).GetChild(2);
-        t40.GetComponent<MeshFilter>().mesh.uv = uv8;
-
-        Transform t41 = gameObject.transform.GetChild(6).GetChild(3);
-        t41.GetComponent<MeshFilter>().mesh.uv = uv8;
-
-        Transform t42 = gameObject.transform.GetChild(6).GetChild(4);
-        t42.GetComponent<MeshFilter>().mesh.uv = uv8;
-
-        Transform t43 = gameObject.transform.GetChild(6).GetChild(5);
-        t43.GetComponent<MeshFilter>().mesh.uv = uv8;
+        gameObject.transform.GetChild(6).GetChild(0).GetComponent<MeshFilter>().mesh.uv = uv8;
+        gameObject.transform.GetChild(6).GetChild(1).GetComponent<MeshFilter>().mesh.uv = uv8;
+        gameObject.transform.GetChild(6).GetChild(2).GetComponent<MeshFilter>().mesh.uv = uv8;
+        gameObject.transform.GetChild(6).GetChild(3).GetComponent<MeshFilter>().mesh.uv = uv8;
+        gameObject.transform.GetChild(6).GetChild(4).GetComponent<MeshFilter>().mesh.uv = uv8;
+        gameObject.transform.GetChild(6).GetChild(5).GetComponent<MeshFilter>().mesh.uv = uv8;
 
 // Cube 7 --------------------------------------------
 
@@ -246,23 +170,12 @@ public class TexCoordScript : MonoBehaviour
         uv9[2] = new Vector2(0.728f, 0);
         uv9[3] = new Vector2(0.478f, 0.333f);
 
-        Transform t44 = gameObject.transform.GetChild(7).GetChild(0);
-        t44.GetComponent<MeshFilter>().mesh.uv = uv9;
-
-        Transform t45 = gameObject.transform.GetChild(7).GetChild(1);
-        t45.GetComponent<MeshFilter>().mesh.uv = uv9;
-
-        Transform t46 = gameObject.transform.GetChild(7).GetChild(2);
-        t46.GetComponent<MeshFilter>().mesh.uv = uv9;
-
-        Transform t47 = gameObject.transform.GetChild(7).GetChild(3);
-        t47.GetComponent<MeshFilter>().mesh.uv = uv9;
-
-        Transform t48 = gameObject.transform.GetChild(7).GetChild(4);
-        t48.GetComponent<MeshFilter>().mesh.uv = uv9;
-
-        Transform t49 = gameObject.transform.GetChild(7).GetChild(5);
-        t49.GetComponent<MeshFilter>().mesh.uv = uv9;
+        gameObject.transform.GetChild(7).GetChild(0).GetComponent<MeshFilter>().mesh.uv = uv9;
+        gameObject.transform.GetChild(7).GetChild(1).GetComponent<MeshFilter>().mesh.uv = uv9;
+        gameObject.transform.GetChild(7).GetChild(2).GetComponent<MeshFilter>().mesh.uv = uv9;
+        gameObject.transform.GetChild(7).GetChild(3).GetComponent<MeshFilter>().mesh.uv = uv9;
+        gameObject.transform.GetChild(7).GetChild(4).GetComponent<MeshFilter>().mesh.uv = uv9;
+        gameObject.transform.GetChild(7).GetChild(5).GetComponent<MeshFilter>().mesh.uv = uv9;
 
 // Cube 8 ------------------------------------------
 
@@ -273,22 +186,11 @@ public class TexCoordScript : MonoBehaviour
         uv10[2] = new Vector2(0.875f, 0);
         uv10[3] = new Vector2(0.728f, 0.333f);
 
-        Transform t50 = gameObject.transform.GetChild(8).GetChild(0);
-        t50.GetComponent<MeshFilter>().mesh.uv = uv10;
-
-        Transform t51 = gameObject.transform.GetChild(8).GetChild(1);
-        t51.GetComponent<MeshFilter>().mesh.uv = uv10;
-
-        Transform t52 = gameObject.transform.GetChild(8).GetChild(2);
-        t52.GetComponent<MeshFilter>().mesh.uv = uv10;
-
-        Transform t53 = gameObject.transform.GetChild(8).GetChild(3);
-        t53.GetComponent<MeshFilter>().mesh.uv = uv10;
-
-        Transform t54 = gameObject.transform.GetChild(8).GetChild(4);
-        t54.GetComponent<MeshFilter>().mesh.uv = uv10;
-
-        Transform t55 = gameObject.transform.GetChild(8).GetChild(5);
-        t55.GetComponent<MeshFilter>().mesh.uv = uv10;
+        gameObject.transform.GetChild(8).GetChild(0).GetComponent<MeshFilter>().mesh.uv = uv10;
+        gameObject.transform.GetChild(8).GetChild(1).GetComponent<MeshFilter>().mesh.uv = uv10;
+        gameObject.transform.GetChild(8).GetChild(2).GetComponent<MeshFilter>().mesh.uv = uv10;
+        gameObject.transform.GetChild(8).GetChild(3).GetComponent<MeshFilter>().mesh.uv = uv10;
+        gameObject.transform.GetChild(8).GetChild(4).GetComponent<MeshFilter>().mesh.uv = uv10;
+        gameObject.transform.GetChild(8).GetChild(5).GetComponent<MeshFilter>().mesh.uv = uv10;
     }
 }

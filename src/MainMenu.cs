@@ -180,7 +180,7 @@ public class MainMenu : MonoBehaviour
         for (int i = 0; i < lbls.Length; i++)
         {
             // Each leaderboard label must hold an integer. Fewer moves rank higher.
-            int val = int.Parse(lbls[i].GetComponent<Text>().text);
+            int val = int.Parse(lbls[i].text);
 
             // The first entry the current moves beat is the new record's slot: with entries 10,
             // 14, 20 and 12 moves, the slot is 1.
@@ -200,9 +200,6 @@ public class MainMenu : MonoBehaviour
 
     public void WriteRecords()
     {
-        Text[] tmpRecs = lbls;
-        Text[] tmpNames = nms;
-
         string[] records = new string[10];
         string[] names = new string[10];
         
@@ -213,23 +210,23 @@ public class MainMenu : MonoBehaviour
         {
             if (i < recordIndex)
             {
-                records[i] = tmpRecs[i].GetComponent<Text>().text;
-                names[i] = tmpNames[i].GetComponent<Text>().text;
+                records[i] = lbls[i].text;
+                names[i] = nms[i].text;
             }else if (i == recordIndex)
             {
                 records[i] = moves.ToString();
                 names[i] = recordInput.GetComponent<InputField>().text;
             }else
             {
-                records[i] = tmpRecs[i-1].GetComponent<Text>().text;
-                names[i] = tmpNames[i-1].GetComponent<Text>().text;
+                records[i] = lbls[i-1].text;
+                names[i] = nms[i-1].text;
             }
         }
 
         for(int i=0;i<lbls.Length;i++)
         {
-            lbls[i].GetComponent<Text>().text = records[i];
-            nms[i].GetComponent<Text>().text = names[i];
+            lbls[i].text = records[i];
+            nms[i].text = names[i];
         }
 
         SetSubMenu(recordsMenu);
